@@ -250,6 +250,7 @@ public class GameManager : MonoBehaviour
         MissionManager.instance.SetMission(15, 1, finalScore);
         MissionManager.instance.SetMission(17, 1, finalScore);
         MissionManager.instance.SetMission(20, 1, finalScore);
+        MissionManager.instance.SetMission(25, 2, finalScore);
         MissionManager.instance.SetMission(26, 2, finalScore);
         if (_score > _highScore)
         {

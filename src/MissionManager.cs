@@ -151,7 +151,7 @@ public class MissionManager : MonoBehaviour{
 
 			_message1 = "Destroy 10 objects while boosting";
 			_message2 = "Perform tricks 10 times while in the middle lane";
-			_message3 = "Collect 5000 coins";
+			_message3 = "Collect 500 coins";
 		}
 
 		if(_currentLevel == 12){

@@ -46,20 +46,11 @@ public class PhotonAIManager : MonoBehaviour {
 	float _recover;
 
 	/// <summary>
-	/// Runs together with Awake and Start, so the character is re-rolled and a new weapon coroutine
-	/// starts on each call.
+	/// Rolls the character and starts the item chain once per activation.
 	/// </summary>
 	void OnEnable () {
 		_canDuration = 11;
 		myPhotonView = GetComponent<PhotonView> ();
-		SetCharacter ();
-	}
-
-	void Awake () {
-		SetCharacter ();
-	}
-
-	void Start () {
 		SetCharacter ();
 	}
 

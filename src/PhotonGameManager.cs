@@ -27,6 +27,10 @@ public class PhotonGameManager : Photon.MonoBehaviour {
 	/// exist here.
 	/// </summary>
 	void Start () {
+		if (!PhotonNetwork.connected) {
+			SceneManager.LoadScene ("Launcher");
+			return;
+		}
 		Instance = this;
 		int _pos = 0;
 		AudioManager.instance.MuteBG ();
@@ -35,11 +39,6 @@ public class PhotonGameManager : Photon.MonoBehaviour {
 
 		if (PhotonNetwork.room.PlayerCount == 3) {
 			OnGameStart ();
-		}
-
-		if (!PhotonNetwork.connected) {
-			SceneManager.LoadScene ("Launcher");
-			return;
 		}
 			
 		// Only the master creates the shared map and result objects.
@@ -91,6 +90,7 @@ public class PhotonGameManager : Photon.MonoBehaviour {
 	}
 
 	public void OnGameStart () {
+		OnReady ();
 		AudioManager.instance.SetBG ("bgmusic");
 		if (PhotonNetwork.isMasterClient) {
 			PhotonNetwork.Instantiate (this._readySetGo.name, new Vector3 (0, 0, 0), Quaternion.identity, 0);

@@ -80,10 +80,10 @@ public class RandomGift : MonoBehaviour
 				CachedData.instance.SetScrew(1);
 				break;
 			case 3:
-				CachedData.instance.SetYellowGirl(1);
+				CachedData.instance.SetBritish(1);
 				break;
 			case 4:
-				CachedData.instance.SetRedBoy(1);
+				CachedData.instance.SetGermanist(1);
 				break;
 			}
 		}

@@ -47,7 +47,6 @@ public class StoreManager : MonoBehaviour
 			if (cache.COINS >= price)
 			{
 				cache.SetCoins(-price);
-				MissionManager.instance.SetMission(4, 3, price);
 				MissionManager.instance.SetMission(17, 2, price);
 				MissionManager.instance.SetMission(22, 2, price);
 				_mainMenu.UpdateUI();

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Placeholder for the push notification service; it schedules nothing.
+/// </summary>
+public class PushNotificationManager : MonoBehaviour
+{
+}
