@@ -98,20 +98,8 @@ namespace Facebook.Unity
 		static Result Graph(string query, HttpMethod method, IDictionary<string, string> formData)
 		{
 			if (!IsLoggedIn) return new Result(null, "An active access token must be used to query information about the current user.");
-			var args = new Dictionary<string, string>();
-			string path = query ?? "";
-			int q = path.IndexOf('?');
-			if (q >= 0)
-			{
-				foreach (string pair in path.Substring(q + 1).Split('&', StringSplitOptions.RemoveEmptyEntries))
-				{
-					string[] kv = pair.Split('=', 2);
-					args[Uri.UnescapeDataString(kv[0])] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1].Replace('+', ' ')) : "";
-				}
-				path = path.Substring(0, q);
-			}
-			if (formData != null) foreach (var kv in formData) args[kv.Key] = kv.Value;
-			path = path.Trim('/');
+			var args = formData ?? new Dictionary<string, string>();
+			string path = (query ?? "").Trim('/');
 			if (path == "me" && method == HttpMethod.GET) return new Result(User(userId, userName));
 			if (path == "me/scores" && method == HttpMethod.POST)
 			{

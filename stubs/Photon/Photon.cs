@@ -85,9 +85,10 @@ public static class PhotonNetwork
 	// Host calls.
 	public static void RegisterPrefab(string name, Func<GameObject> build) => prefabs[name] = build;
 
+	// The server lets a player into the room only while it is open and has a free seat.
 	public static void AddRemotePlayer(string name)
 	{
-		if (room == null) return;
+		if (room == null || !room.open || room.PlayerCount >= room.MaxPlayers) return;
 		var p = new PhotonPlayer(name, false);
 		remotes.Add(p);
 		Callback("OnPhotonPlayerConnected", p);
