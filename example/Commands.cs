@@ -50,7 +50,10 @@ public static class Commands
 			Collide(Find(Arg(w, 1)), new Vector3(Float(Arg(w, 2)), Float(Arg(w, 3)), Float(Arg(w, 4))), w.Length > 5 ? Find(w[5]) : Rider());
 			break;
 		case "swipe":
-			Touch(Centre, Centre + new Vector2(Float(Arg(w, 1)), Float(Arg(w, 2))));
+			Vector2[] path = new Vector2[Math.Max(1, (w.Length - 1) / 2)];
+			for (int i = 0; i < path.Length; i++)
+				path[i] = Centre + new Vector2(Float(Arg(w, 2 * i + 1)), Float(Arg(w, 2 * i + 2)));
+			Touch(Centre, path);
 			return;
 		case "tap":
 			Touch(Centre, Centre);
@@ -205,13 +208,18 @@ public static class Commands
 		return go.GetComponent<Collider>() ?? go.AddComponent<Collider>();
 	}
 
-	/// <summary>A finger put down at from (one frame) and lifted at to (the next), as InputManager reads touches.</summary>
-	static void Touch(Vector2 from, Vector2 to)
+	/// <summary>A finger put down at from (one frame), moved through each point of path but the last (one frame each)
+	/// and lifted at the last (the next), as InputManager reads touches.</summary>
+	static void Touch(Vector2 from, params Vector2[] path)
 	{
 		Input.SetTouches(new Touch { fingerId = 0, position = from, phase = TouchPhase.Began, tapCount = 1 });
 		Host.Frame();
-		Input.SetTouches(new Touch { fingerId = 0, position = to, deltaPosition = to - from, phase = TouchPhase.Ended, tapCount = 1 });
-		Host.Frame();
+		for (int i = 0; i < path.Length; i++) {
+			Vector2 last = i == 0 ? from : path[i - 1];
+			Input.SetTouches(new Touch { fingerId = 0, position = path[i], deltaPosition = path[i] - last,
+				phase = i == path.Length - 1 ? TouchPhase.Ended : TouchPhase.Moved, tapCount = 1 });
+			Host.Frame();
+		}
 	}
 
 	/// <summary>Every active Text and TextMesh as "objectName: text" (line breaks shown as \n).</summary>

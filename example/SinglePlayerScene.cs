@@ -126,9 +126,13 @@ public static class SinglePlayerScene
 		Kit.Set(vehicles, "_truck", Lanes(() => Thing("Truck", "Truck", vehicles.gameObject)),
 			"_car", Lanes(() => Thing("Car", "Car", vehicles.gameObject)),
 			"_coinStraight", Lanes(() => {
+				// Each coin sits on its own spot, which pools it back into its place whenever the row comes round.
 				GameObject row = Go("CoinStraight", vehicles.gameObject);
-				for (int i = 0; i < 3; i++)
-					At(Thing("Coin", "Coin", row), 0, 0, 3 * i - 3);
+				for (int i = 0; i < 3; i++) {
+					PoolManager spot = Kit.Add<PoolManager>("CoinSpot", row);
+					Wire.Set(spot, "_objects", new[] { Thing("Coin", "Coin", At(spot.gameObject, 0, 0, 3 * i - 3)) });
+					Wire.Set(spot.gameObject.AddComponent<ObjectSpot>(), "_pool", spot);
+				}
 				return row;
 			}));
 		for (int i = 0; i < 2; i++) {

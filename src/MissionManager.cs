@@ -351,6 +351,7 @@ public class MissionManager : MonoBehaviour{
 		// which ends the chain.
 		if (_mission1Earned >= _requirment1 && _mission2Earned >= _requirment2 && _mission3Earned >= _requirment3) {
 			_currentLevel++;
+			CachedData.instance.SetLevel(_currentLevel);
 			CachedData.instance.SetMission1(0);
 			CachedData.instance.SetMission2(0);
 			CachedData.instance.SetMission3(0);

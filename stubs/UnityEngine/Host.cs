@@ -19,6 +19,9 @@ namespace UnityEngine
 		static readonly Stack<List<GameObject>> _holds = new Stack<List<GameObject>>();
 		static readonly Dictionary<(Type, string, bool), MethodInfo> _methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static string _pendingLoad;
+		static AsyncOperation _pendingOp;
+		static int _loadFrame;
+		static bool _inFrame;
 
 		public static string ActiveScene { get; private set; }
 		public static IEnumerable<GameObject> Objects { get { return _objects.ToArray(); } }
@@ -27,7 +30,7 @@ namespace UnityEngine
 		{
 			foreach (var go in _objects) { go._destroyed = true; foreach (var c in go._components) c._destroyed = true; }
 			_objects.Clear(); _coroutines.Clear(); _invokes.Clear(); _destroys.Clear(); _scenes.Clear(); _holds.Clear();
-			_pendingLoad = null; ActiveScene = null;
+			_pendingLoad = null; _pendingOp = null; _inFrame = false; ActiveScene = null;
 			Time.Reset(); Input.Clear(); PlayerPrefs.Clear();
 		}
 
@@ -41,7 +44,12 @@ namespace UnityEngine
 			ActiveScene = name;
 			Build(() => { build(); return 0; });
 		}
-		internal static void RequestLoad(string name) { _pendingLoad = name; }
+		// At the end of this frame (of the next one, asked between frames); an async load a frame later.
+		internal static void RequestLoad(string name, AsyncOperation op = null)
+		{
+			_pendingLoad = name; _pendingOp = op;
+			_loadFrame = Time.frameCount + (_inFrame ? 0 : 1) + (op == null ? 0 : 1);
+		}
 
 		// Runs builder with Awake/OnEnable of the objects it creates held back, then sends them object by object.
 		public static T Build<T>(Func<T> builder)
@@ -69,6 +77,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.Advance();
+			_inFrame = true;
 			var objects = _objects.ToArray();
 			if (Time.timeScale > 0) Pass(objects, "FixedUpdate");
 			Pass(objects, "Update");
@@ -82,7 +91,13 @@ namespace UnityEngine
 					if (d.Key is GameObject go) DestroyNow(go);
 					else if (d.Key is Component c && !c._destroyed) { Sleep(c, true); Gone(c); c._go._components.Remove(c); }
 				}
-			if (_pendingLoad != null) { string n = _pendingLoad; _pendingLoad = null; LoadScene(n); }
+			if (_pendingLoad != null && Time.frameCount >= _loadFrame)
+			{
+				string n = _pendingLoad; _pendingLoad = null;
+				if (_pendingOp != null) { _pendingOp.isDone = true; _pendingOp.progress = 1f; _pendingOp = null; }
+				LoadScene(n);
+			}
+			_inFrame = false;
 			Input.EndFrame();
 		}
 
@@ -123,11 +138,12 @@ namespace UnityEngine
 			if (objectGoes) foreach (var co in _coroutines) if (co._owner == c) co._done = true;
 		}
 
-		// go has just become active (on) or inactive in the hierarchy: its components, then its active children.
+		// go has just become active (on) or inactive in the hierarchy: its components, then its active children
+		// (going off, every child: one switched off meanwhile by an OnDisable still gets its own OnDisable, as in Unity).
 		internal static void Cascade(GameObject go, bool on)
 		{
 			if (!go._held) foreach (var c in go._components.ToArray()) if (on) Wake(c); else Sleep(c, true);
-			foreach (var t in go.transform._children.ToArray()) if (t._go.activeSelf && !t._go._destroyed) Cascade(t._go, on);
+			foreach (var t in go.transform._children.ToArray()) if ((t._go.activeSelf || !on) && !t._go._destroyed) Cascade(t._go, on);
 		}
 
 		static void DestroyNow(GameObject go)

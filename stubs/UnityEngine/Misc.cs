@@ -37,11 +37,12 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
-		// Done at once; the scene loads at the end of the frame.
+		// Takes a frame, as in Unity: done, and the scene built, at the end of the frame after the call's.
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{
-			SceneManagement.SceneManager.LoadScene(levelName);
-			return new AsyncOperation { isDone = true, progress = 1f };
+			var op = new AsyncOperation();
+			Host.RequestLoad(levelName, op);
+			return op;
 		}
 	}
 

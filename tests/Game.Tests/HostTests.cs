@@ -13,7 +13,8 @@ public class HostTests : GameTest
 		Frames(1);
 		Assert.Equal(1, Cache.LAUNCHCOUNT);
 		Assert.Contains(Text("TitleTipText"), Kit.Tips);
-		Get<GotoMain>("PlayButton").MainGo();
+		Run("call PlayButton GotoMain.MainGo");
+		Assert.Equal("Title", Host.ActiveScene);
 		Assert.True(Active("LoadingTips"));
 		Assert.Contains(Text("LoadingTipText"), Kit.Tips);
 		Frames(1);

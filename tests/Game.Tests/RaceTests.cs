@@ -20,7 +20,7 @@ public class RaceTests : GameTest
 		SinglePlayer();
 		Run("call GameManager GameManager.GotoMultiplayer");
 		Assert.Equal(("SinglePlayer", 2, "1000"), (Host.ActiveScene, Cache.WARPSTONE, Cache.FBID));
-		Run("call GameManager GameManager.GotoMultiplayer");
+		Run("call GameManager GameManager.GotoMultiplayer", "frames 1");
 		Assert.Equal(("Launcher", 0), (Host.ActiveScene, Cache.WARPSTONE));
 	}
 
@@ -83,7 +83,7 @@ public class RaceTests : GameTest
 		Run("exit FinishLine AI", "exit FinishLine");
 		Assert.True(Active("ResultWindow"));
 		Assert.Equal("2nd", Text("PlaceText"));
-		Run("call Result PhotonGameResult.Quit");
+		Run("call Result PhotonGameResult.Quit", "frames 1");
 		Assert.Equal("SinglePlayer", Host.ActiveScene);
 		Assert.False(PhotonNetwork.connected);
 	}
@@ -97,7 +97,7 @@ public class RaceTests : GameTest
 		Frames(240);
 		Assert.True(PhotonGameManager.Instance._started);
 		Assert.False(PhotonNetwork.room.open);
-		Run("leave Bob");
+		Run("leave Bob", "frames 1");
 		Assert.Equal("SinglePlayer", Host.ActiveScene);
 	}
 }

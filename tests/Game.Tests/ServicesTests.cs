@@ -65,7 +65,7 @@ public class ServicesTests : GameTest
 		Assert.Equal(10, Cache.WARPSTONE);
 		Run("call StoreWindow StoreManager.BuyStone");
 		Assert.Equal((20, 0), (Cache.WARPSTONE, Cache.SCREW));
-		Run("call FBScripts FBScripts.Login", "call GameManager GameManager.GotoMultiplayer");
+		Run("call FBScripts FBScripts.Login", "call GameManager GameManager.GotoMultiplayer", "frames 1");
 		Assert.Equal("Launcher", Host.ActiveScene);
 		Frames(1);
 		Assert.Equal("18/10", Text("StoneText"));

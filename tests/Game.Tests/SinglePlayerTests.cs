@@ -35,8 +35,9 @@ public class SinglePlayerTests : GameTest
 		Run("call Player PlayerAnimation.EndTrick", "tap", "tap");
 		Assert.True(Rider._flagHelmet);
 		Assert.Equal(0, Cache.HELMET);
-		Circle();
+		Run("swipe 0 300", Circle);
 		Assert.True(Rider._flagReverse);
+		Assert.Equal(801, Game._score);
 
 		Run("call GameManager GameManager.PauseResume", "frames 1");
 		Assert.Equal(0f, Time.timeScale);
@@ -51,6 +52,14 @@ public class SinglePlayerTests : GameTest
 		Assert.All(Enumerable.Range(1, 4), i => Assert.True(Get<Road>("Road" + i)._extender.position.z >= 0));
 		Run("call GameManager GameManager.SetSpawnRate -1");
 		Assert.Equal("Object spawn every 2 seconds", Text("SpawnTimeText"));
+
+		// The magnet empties the coin rows (spawns off); a row that comes round again is full.
+		Game._objectSpawnTime = 1e9f;
+		Rider._magnetTime = 1e9f;
+		Frames(1000);
+		GameObject[] spots = Host.Objects.Where(o => o.name == "CoinSpot" && o.activeInHierarchy).ToArray();
+		Assert.NotEmpty(spots);
+		Assert.All(spots, s => Assert.Equal((true, s.transform.position), (s.transform.Children().Single().activeSelf, s.transform.Children().Single().transform.position)));
 	}
 
 	[Fact]
@@ -135,6 +144,11 @@ public class SinglePlayerTests : GameTest
 		Assert.Equal((1, 0), (Missions._mission1Earned, Missions._mission3Earned));
 		Run("call StoreWindow StoreManager.SkipMission2");
 		Assert.Equal((5, 200), (Missions._mission2Earned, Cache.COINS));
+
+		// Saved progress that already meets level 5 opens at level 6, and level 6 is saved.
+		Saved("missionLevel", 5, "earnMission1", 2500, "earnMission2", 5, "earnMission3", 10);
+		SinglePlayer();
+		Assert.Equal((6, 6, 0), (Cache.MISSIONLEVEL, PlayerPrefs.GetInt("missionLevel"), PlayerPrefs.GetInt("earnMission1")));
 	}
 
 	[Fact]
@@ -197,15 +211,6 @@ public class SinglePlayerTests : GameTest
 	/// <summary>Road objects taken from the pools and on the road.</summary>
 	static int Pooled() => new[] { "HarmfulPool", "CoinPool", "BoardPool" }.Sum(p => Obj(p).transform.Children().Count(o => o.activeSelf));
 
-	/// <summary>A finger drawn round a circle, one point a frame.</summary>
-	void Circle()
-	{
-		for (int i = 0; i <= 20; i++)
-		{
-			double a = i * System.Math.PI / 10;
-			Input.SetTouches(new Touch { fingerId = 0, position = new Vector2((float)(540 + 200 * System.Math.Cos(a)), (float)(960 + 200 * System.Math.Sin(a))),
-				phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved });
-			Host.Frame();
-		}
-	}
+	/// <summary>A finger drawn round a circle from where it went down, one point a frame.</summary>
+	const string Circle = "swipe -27 100 -100 173 -200 200 -300 173 -373 100 -400 0 -373 -100 -300 -173 -200 -200 -100 -173 -27 -100 0 0";
 }
