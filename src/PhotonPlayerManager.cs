@@ -31,7 +31,8 @@ public class PhotonPlayerManager : Photon.MonoBehaviour {
 		if (!photonView.isMine) {
 			return;
 		}
-		if (!_dead) {
+		// No input until the race starts, as the computer riders hold their items until then.
+		if (!_dead && PhotonGameManager.Instance._started) {
 			TiltControl ();
 			TouchGestures ();
 		}
@@ -159,10 +160,11 @@ public class PhotonPlayerManager : Photon.MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A side bump reverses the sideways motion, back toward the lane the rider came from.
+	/// A side bump reverses the sideways motion, back toward the lane the rider came from; with no
+	/// sideways motion the rider stays in its lane.
 	/// </summary>
 	public void Shake () {
-		_xMove = _xMove > 0 ? -1 : 1;
+		_xMove = _xMove > 0 ? -1 : _xMove < 0 ? 1 : 0;
 	}
 
 	/// <summary>

@@ -96,7 +96,11 @@ public class PhotonUseableItem : MonoBehaviour
 
     public void ClearItem()
     {
-        _item.Clear();
+        // Frees the three slots; 0 marks a slot as empty.
+        for (var i = 0; i < _item.Count; i++)
+        {
+            _item[i] = 0;
+        }
         UpdateUI();
     }
 }

@@ -27,9 +27,11 @@ public class RaceTests : GameTest
 	[Fact]
 	public void TheLauncherSellsUpToThreeItemsAndConnectsToANewRoom()
 	{
-		Saved("coins", 7000, "fbID", "1000");
+		Saved("coins", 8000, "fbID", "1000");
 		Host.LoadScene("Launcher");
 		Frames(1);
+		Run("call ItemWindow PhotonUseableItem.AddItem 3", "call ItemWindow PhotonUseableItem.ClearItem");
+		Assert.Equal(new[] { 0, 0, 0 }, PhotonUseableItem.instance._item);
 		foreach (int item in new[] { 1, 2, 3, 3, 3 }) Run("call ItemWindow PhotonUseableItem.AddItem " + item);
 		Assert.Equal(new[] { 1, 3, 3 }, PhotonUseableItem.instance._item);
 		Assert.Equal((2000, "2000"), (Cache.COINS, Text("CoinText")));
@@ -52,9 +54,12 @@ public class RaceTests : GameTest
 	{
 		Race(3);
 		Assert.True(Active("WaitingWindow"));
+		PhotonPlayerManager rider = Get<PhotonPlayerManager>("Player");
+		Run("tap", "tap", "tilt 0.9", "tilt 0"); // 6 frames: no input before GO
+		Assert.Equal((3, 0f), (PhotonGameManager.Instance._item[0], rider._xMove));
 		Assert.All(Host.Objects.Where(o => o.GetComponent<PhotonObjectGroup>() != null),
 			row => Assert.True(row.transform.Children().Count(o => o.activeSelf) <= 3));
-		Frames(7150);
+		Frames(7144);
 		Assert.False(Active("AI"));
 		Frames(60);
 		Assert.True(Active("AI") && Active("AI2"));
@@ -63,12 +68,15 @@ public class RaceTests : GameTest
 		Assert.True(PhotonGameManager.Instance._started);
 		Assert.Equal("GO!", Text("CountdownText"));
 
-		PhotonPlayerManager rider = Get<PhotonPlayerManager>("Player");
 		Run("swipe -300 0");
 		Assert.True(rider._trickLeft);
 		Run("call Player PhotonPlayerManager.EndTricks", "tilt 0.9");
 		Assert.True(rider._xMove > 0);
-		Run("tilt 0", "swipe 0 300");
+		Run("tilt 0", "collide SmallBoard 1 0 0");
+		Assert.True(rider._xMove < 0);
+		Run("frames 60", "collide SmallBoard 1 0 0");
+		Assert.Equal(0f, rider._xMove);
+		Run("swipe 0 300");
 		Assert.True(rider._jumping);
 		int projectiles = Host.Objects.Count(o => o.name == "Projectile");
 		Run("tap", "tap");
