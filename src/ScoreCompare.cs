@@ -47,11 +47,13 @@ public class ScoreCompare : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Keeps only entries whose ID appears in the given friend list, appending them to friendID and
-	/// friendScore, then rebuilds the sorted list from those.
+	/// Keeps only entries whose ID appears in the given friend list as friendID and friendScore,
+	/// the friends of this call alone, then rebuilds the sorted list from those.
 	/// </summary>
 	public void RemoveNonFriends(List<string> _myFriends){
 		Debug.Log("Removed Non Friend");
+		friendID.Clear ();
+		friendScore.Clear ();
 		for (int a = 0; a < _FriendData.Count; a++) {
 			bool b = false;
 			for (int c = 0; c < _myFriends.Count; c++) {

@@ -23,7 +23,7 @@ namespace Leaderboard
 			int score;
 			if (parts.Length == 3 && parts[0] == "add" && parts[1].Length > 0 && int.TryParse(parts[2], out score))
 			{
-				string name = parts[1];
+				string name = System.Uri.UnescapeDataString(parts[1]); // %XX decoded, as a web server does; '+' stays
 				if (!best.ContainsKey(name)) order.Add(name);
 				if (!best.ContainsKey(name) || score > best[name]) best[name] = score;
 				return "OK";

@@ -40,6 +40,11 @@ public class ServicesTests : GameTest
 		Assert.Equal("200/300", Text("CompareText"));
 		Run("call ReviveWindow ReviveWindow.Quit", "call LeaderboardWindow LeaderboardOrganizer.OpenWindow 0");
 		Assert.Equal(("Local Rider", "200", "Bob"), (Text("FriendName3"), Text("FriendScore3"), Text("FriendName4")));
+		// Ann's new score replaces her old one as the score to beat.
+		Run("friend 2 Ann 2000", "call LeaderboardWindow LeaderboardOrganizer.OpenWindow 0");
+		StartRun();
+		Run("swipe 300 0");
+		Assert.Equal("200/900", Text("CompareText"));
 	}
 
 	[Fact]
@@ -47,13 +52,13 @@ public class ServicesTests : GameTest
 	{
 		var asked = new List<string>();
 		WWW.Serve(Pictures, url => { asked.Add(url); return "picture"; });
-		new WWW(Scenes.WorldScoresUrl + "/add/Ann+Lee=42/900");
+		new WWW(Scenes.WorldScoresUrl + "/add/" + WWW.EscapeURL("Ann O'Neil") + "=42/900");
 		SinglePlayer();
 		Run("call FBScripts FBScripts.Login");
 		StartRun();
 		Run("swipe 300 0", "call ReviveWindow ReviveWindow.Quit");
 		Run("call WindowManager WindowManager.OpenWindow LeaderboardWindow", "call LeaderboardWindow LeaderboardOrganizer.OpenWindow 1");
-		Assert.Equal(("Ann Lee", "900", "Local Rider", "200"), (Text("WorldName1"), Text("WorldScore1"), Text("WorldName2"), Text("WorldScore2")));
+		Assert.Equal(("Ann O'Neil", "900", "Local Rider", "200"), (Text("WorldName1"), Text("WorldScore1"), Text("WorldName2"), Text("WorldScore2")));
 		Assert.Equal(new[] { Pictures + "42/picture?type=large", Pictures + "1000/picture?type=large" }, asked);
 	}
 
