@@ -17,8 +17,8 @@ public class PhotonPlaceDetect : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Waits until all three slots are filled before ranking; count is computed once, so the loop
-	/// only exits if all three were already set.
+	/// Ranks only once all three slots are filled; until then it ends at once and the next frame's
+	/// call checks again.
 	/// </summary>
 	IEnumerator Setup () {
 		int count = 0;
@@ -27,8 +27,8 @@ public class PhotonPlaceDetect : MonoBehaviour {
 				count++;
 			}
 		}
-		while (count < 3) {
-			yield return null;
+		if (count < 3) {
+			yield break;
 		}
 		SortPos ();
 		SortUI ();

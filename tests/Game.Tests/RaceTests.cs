@@ -41,6 +41,9 @@ public class RaceTests : GameTest
 		Assert.False(PhotonUseableItem.instance);
 	}
 
+	static int Coroutines() =>
+		((System.Collections.IList)typeof(Host).GetField("_coroutines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Count;
+
 	/// <summary>Launcher, one item bought, Play: the race scene after its first frame.</summary>
 	void Race(int item)
 	{
@@ -61,6 +64,7 @@ public class RaceTests : GameTest
 			row => Assert.True(row.transform.Children().Count(o => o.activeSelf) <= 3));
 		Frames(7144);
 		Assert.False(Active("AI"));
+		Assert.InRange(Coroutines(), 0, 10); // none piled up while the places are not all taken
 		Frames(60);
 		Assert.True(Active("AI") && Active("AI2"));
 		Assert.False(PhotonNetwork.room.open || Active("WaitingWindow"));
