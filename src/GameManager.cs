@@ -261,7 +261,7 @@ public class GameManager : MonoBehaviour
             _scoreText.text = string.Empty + _score;
             MissionManager.instance.SetMission(16, 1, 1);
         }
-        if (_score < _highScore)
+        if (_score <= _highScore)
         {
             _hiScoreSlider.value = (float)_score / (float)_highScore;
             _scoreText.text = string.Empty + _score;

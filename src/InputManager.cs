@@ -245,7 +245,7 @@ public class InputManager : MonoBehaviour {
 		gestureLength = 0;
 		Vector2 prevDelta = Vector2.zero;
 		// The first segment compares against a zero vector, so its dot is 0 and it passes.
-		for (int i = 0; i < gestureDetector.Count - 2; i++){
+		for (int i = 0; i < gestureDetector.Count - 1; i++){
 			Vector2 delta = gestureDetector[i + 1] - gestureDetector[i];
 			float deltaLength = delta.magnitude;
 

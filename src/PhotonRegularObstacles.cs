@@ -24,11 +24,11 @@ public class PhotonRegularObstacles : MonoBehaviour
                 PhotonPlayerManager managerRef = other.transform.GetComponent<PhotonPlayerManager>();
                 managerRef.OnHit();
             }
-            else if (Vector3.Dot(_hit.normal, Vector3.right) < 0.5)
+            else if (Vector3.Dot(_hit.normal, Vector3.right) > 0.5)
             {
                 other.transform.GetComponent<PhotonPlayerManager>().Shake();
             }
-            else if (Vector3.Dot(_hit.normal, Vector3.left) < 0.5)
+            else if (Vector3.Dot(_hit.normal, Vector3.left) > 0.5)
             {
                 other.transform.GetComponent<PhotonPlayerManager>().Shake();
             }
