@@ -20,6 +20,7 @@ public class ScoreCompare : MonoBehaviour {
 	public static ScoreCompare instance;
 	string id = string.Empty;
 	int higher;
+	Sprite _fbSprite;
 
 	void Start () {
 		// Expects the image to sit two levels below the object that is shown or hidden.
@@ -121,14 +122,21 @@ public class ScoreCompare : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Downloads the profile picture and shows it once the request completes.
+	/// Downloads the profile picture and shows it once the request completes, releasing the request
+	/// and the previous friend's picture.
 	/// </summary>
 	IEnumerator GetPicture(string userID){
 		WWW url = new WWW("https://graph.facebook.com/" + userID + "/picture?type=large");
 		Texture2D _fbTexture = new Texture2D(128,128, TextureFormat.ARGB32, false);
 		yield return url;
 		url.LoadImageIntoTexture(_fbTexture);
-		_image.sprite = Sprite.Create(_fbTexture, new Rect (0, 0, _fbTexture.width , _fbTexture.height), new Vector2 (0, 0), 128);
+		url.Dispose ();
+		if (_fbSprite != null) {
+			Destroy (_fbSprite.texture);
+			Destroy (_fbSprite);
+		}
+		_fbSprite = Sprite.Create(_fbTexture, new Rect (0, 0, _fbTexture.width , _fbTexture.height), new Vector2 (0, 0), 128);
+		_image.sprite = _fbSprite;
 		_image.enabled = true;
 	}
 }

@@ -90,6 +90,7 @@ namespace UnityEngine
 				{
 					if (d.Key is GameObject go) DestroyNow(go);
 					else if (d.Key is Component c && !c._destroyed) { Sleep(c, true); Gone(c); c._go._components.Remove(c); }
+					else if (!(d.Key is Component)) d.Key._destroyed = true;
 				}
 			if (_pendingLoad != null && Time.frameCount >= _loadFrame)
 			{

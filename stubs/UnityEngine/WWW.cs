@@ -5,7 +5,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly Dictionary<string, Func<string, string>> _handlers = new Dictionary<string, Func<string, string>>();
 
@@ -34,6 +34,9 @@ namespace UnityEngine
 
 		// Without an answer the texture stays as it was.
 		public void LoadImageIntoTexture(Texture2D texture) { if (error == null) texture._data = bytes; }
+
+		// Nothing is held open here: the answer came at once.
+		public void Dispose() { }
 
 		// URL-escapes s, spaces as '+'.
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
