@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Facebook.Unity;
 
-/// <summary>Turns one typed line into input for the coming frame, a host call or a report (design section 4).</summary>
+/// <summary>Turns one typed line into input for the coming frame, a host call or a report.</summary>
 public static class Commands
 {
 	public static TextWriter Out = Console.Out;

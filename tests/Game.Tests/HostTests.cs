@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: the host's scenes: the title, the main menu, the reset scene and saved progress.</summary>
+/// <summary>The host's scenes: the title, the main menu, the reset scene and saved progress.</summary>
 public class HostTests : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the online race, from the single-player menu through the Launcher to the finish.</summary>
+/// <summary>The online race, from the single-player menu through the Launcher to the finish.</summary>
 public class RaceTests : GameTest
 {
 	[Fact]

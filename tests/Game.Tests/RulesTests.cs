@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules, branches and error paths the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths the game rests on.</summary>
 public class RulesTests : GameTest
 {
 	/// <summary>Saved at mission level, a run started, then the moves (';' between lines).</summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Issue 4: ads, Facebook, the world leaderboard, warp stones and in-app purchases.</summary>
+/// <summary>Ads, Facebook, the world leaderboard, warp stones and in-app purchases.</summary>
 public class ServicesTests : GameTest
 {
 	int[] Gifts() => new[] { Cache.COINS, Cache.REVIVE, Cache.SCREW, Cache.BRITISH, Cache.GERMANIST };

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 3: the single-player game, one test per job.</summary>
+/// <summary>The single-player game.</summary>
 public class SinglePlayerTests : GameTest
 {
 	[Fact]
