@@ -237,9 +237,9 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public void AddScore(int num)
+    public void AddScore(int points)
     {
-        int finalScore = num;
+        int finalScore = points;
         if (_doubleScore)
             finalScore *= 2;
         if (CachedData.instance.DOUBLESCORE == 1)
@@ -404,36 +404,36 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public void SetBaseAngle(float num)
+    public void SetBaseAngle(float amount)
     {
-        _baseAngle += num;
+        _baseAngle += amount;
         if (_baseAngle < 0)
             _baseAngle = 0;
         if (_baseAngle > 1)
             _baseAngle = 1;
     }
 
-    public void SetSwitchSpeed(float num)
+    public void SetSwitchSpeed(float amount)
     {
-        _switchSpeed += num;
+        _switchSpeed += amount;
     }
 
-    public void SetSpeed(float num)
+    public void SetSpeed(float amount)
     {
-        _speed += num;
+        _speed += amount;
         _speedText.text = string.Empty + _speed;
     }
 
-    public void SetSpeedUpRate(float num)
+    public void SetSpeedUpRate(float amount)
     {
-        _gameSpeedUp += num;
+        _gameSpeedUp += amount;
         if (_gameSpeedUp < 0)
             _gameSpeedUp = 0;
     }
 
-    public void SetSpawnRate(float num)
+    public void SetSpawnRate(float amount)
     {
-        _objectSpawnTime += num;
+        _objectSpawnTime += amount;
         if (_objectSpawnTime < 0)
             _objectSpawnTime = 0;
     }

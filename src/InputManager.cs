@@ -68,14 +68,14 @@ public class InputManager : MonoBehaviour {
 
 	/* for testing only */
 	void KeyboardControl(){
-		var y = 5f;
+		var speed = 5f;
 		PlayerControl playerControl = PlayerControl.instance;
 
 		if (Input.GetKey(KeyCode.LeftArrow)) {
-			transform.Translate(-Time.deltaTime * y, 0f, 0f);
+			transform.Translate(-Time.deltaTime * speed, 0f, 0f);
 		}
 		if (Input.GetKey (KeyCode.RightArrow)) {
-			transform.Translate (Time.deltaTime * y, 0f, 0f);
+			transform.Translate (Time.deltaTime * speed, 0f, 0f);
 		}else if (Input.GetKeyDown(KeyCode.UpArrow)){
 			playerControl.Jump(jumpForce);
 		} else if (Input.GetKeyDown(KeyCode.DownArrow)){

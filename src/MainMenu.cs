@@ -31,34 +31,34 @@ public class MainMenu : MonoBehaviour {
 	}
 
 	public void UpdateUI(){
-		var x = CachedData.instance;      
+		var cache = CachedData.instance;      
 		// Max stone is 10 up to mission level 10, then equals the level: level 14 gives 14.
-		if(x.MISSIONLEVEL <= 10){
+		if(cache.MISSIONLEVEL <= 10){
 			//MISSIONLEVEL = 1-10 max stone
-			x.SetMaxStone(10);
-		}else if (x.MISSIONLEVEL > 10){
+			cache.SetMaxStone(10);
+		}else if (cache.MISSIONLEVEL > 10){
 			//will expand through mission level
-			x.SetMaxStone(x.MISSIONLEVEL);
+			cache.SetMaxStone(cache.MISSIONLEVEL);
 		}
 		// Set here all the values on the store base 
 		// on the cachedata
 		for(int i = 0; i<_coinText.Length; i++){
-			_coinText[i].text = string.Empty + x.COINS;
+			_coinText[i].text = string.Empty + cache.COINS;
 		}
 		for(int i = 0; i<_screwText.Length;i++){
-			_screwText[i].text = string.Empty + x.SCREW;
+			_screwText[i].text = string.Empty + cache.SCREW;
 		}
 		for(int i = 0; i<_helmetText.Length; i++){
-			_helmetText[i].text = string.Empty + x.HELMET;
+			_helmetText[i].text = string.Empty + cache.HELMET;
 		}
 
 		//Set here all texts on the pre-game UI
-		_level.text = string.Empty + x.MISSIONLEVEL;
-		_plaster.text = string.Empty + x.REVIVE;
-		_miniPlaster.text = string.Empty + x.REVIVE;
+		_level.text = string.Empty + cache.MISSIONLEVEL;
+		_plaster.text = string.Empty + cache.REVIVE;
+		_miniPlaster.text = string.Empty + cache.REVIVE;
 		// Shown as count over maximum, for example "3/10".
-		_warpStone.text =string.Empty + x.WARPSTONE + "/" + x.MAXSTONE;
-		_miniWarpStone.text = string.Empty + x.WARPSTONE;
+		_warpStone.text =string.Empty + cache.WARPSTONE + "/" + cache.MAXSTONE;
+		_miniWarpStone.text = string.Empty + cache.WARPSTONE;
 
 		// The store refreshes only once a MissionManager exists.
 		if(MissionManager.instance != null){

@@ -440,21 +440,21 @@ public class MissionManager : MonoBehaviour{
 	}
 	
 	/// <summary>
-	/// num picks the goal, 1 to 3; other values do nothing. The saved value is zeroed together with
+	/// mission picks the goal, 1 to 3; other values do nothing. The saved value is zeroed together with
 	/// the field so a reload does not restore the partial count.
 	/// </summary>
-	void ClearMissionProgress(int num){
-		if (num == 1 && _mission1Earned < _requirment1) {
+	void ClearMissionProgress(int mission){
+		if (mission == 1 && _mission1Earned < _requirment1) {
 			_mission1Earned = 0;
 			CachedData.instance.SetMission1 (0);
 		}
 
-		if (num == 2 && _mission2Earned < _requirment2) {
+		if (mission == 2 && _mission2Earned < _requirment2) {
 			_mission2Earned = 0;
 			CachedData.instance.SetMission2 (0);
 		}
 
-		if (num == 3 && _mission3Earned < _requirment3) {
+		if (mission == 3 && _mission3Earned < _requirment3) {
 			_mission3Earned = 0;
 			CachedData.instance.SetMission3 (0);
 		}
@@ -575,7 +575,7 @@ public class MissionManager : MonoBehaviour{
 	}
 
 	public void MissionList(){
-		int num = 0;
+		int remaining = 0;
 		_missionLevel.text = "Level " + _currentLevel;
 		_list1.SetActive (false);
 		_list2.SetActive (false);
@@ -606,11 +606,11 @@ public class MissionManager : MonoBehaviour{
         }
         else
         {
-			num = _requirment1 - _mission1Earned;
+			remaining = _requirment1 - _mission1Earned;
 			// Goals with a target of 1 show no count; e.g. a target of 550 with 200 earned reads
 			// "Bike 550 meter, 350 to go".
 			if(_requirment1 > 1){
-				_list1Text.text = _list1Text.text + ", " + num + " to go";
+				_list1Text.text = _list1Text.text + ", " + remaining + " to go";
 			}
             _check1.SetActive(false);
             _logo1.SetActive(true);
@@ -623,9 +623,9 @@ public class MissionManager : MonoBehaviour{
         }
         else
         {
-			num = _requirment2 - _mission2Earned;
+			remaining = _requirment2 - _mission2Earned;
 			if(_requirment2 > 1){
-				_list2Text.text = _list2Text.text + ", " + num + " to go";
+				_list2Text.text = _list2Text.text + ", " + remaining + " to go";
 			}
             _check2.SetActive(false);
             _logo2.SetActive(true);
@@ -638,9 +638,9 @@ public class MissionManager : MonoBehaviour{
         }
         else
         {
-			num = _requirment3 - _mission3Earned;
+			remaining = _requirment3 - _mission3Earned;
 			if(_requirment3 > 1){
-				_list3Text.text = _list3Text.text + ", " + num + " to go";
+				_list3Text.text = _list3Text.text + ", " + remaining + " to go";
 			}
             _check3.SetActive(false);
             _logo3.SetActive(true);

@@ -14,7 +14,7 @@ public class ObjectEnabler : MonoBehaviour
         for (int i = 0; i < _object.Length; i++)
             _object[i].SetActive(false);
 
-        var array = Random.Range(0, _object.Length);
-        _object[array].SetActive(true);
+        var index = Random.Range(0, _object.Length);
+        _object[index].SetActive(true);
     }
 }

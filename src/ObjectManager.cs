@@ -17,8 +17,8 @@ public class ObjectManager : MonoBehaviour
     {
         // Each order string picks one of three slots per character; it must be at least three
         // characters long.
-        var array = Random.Range(0, _orders.Length);
-        ID = _orders[array];
+        var index = Random.Range(0, _orders.Length);
+        ID = _orders[index];
 
         // All three slot arrays must hold at least three entries, since only indices 0 to 2 are
         // touched.

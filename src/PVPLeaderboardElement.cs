@@ -31,7 +31,7 @@ public class PVPLeaderboardElement : MonoBehaviour
     /// </summary>
     string TrimName(string name)
     {
-        int indexCount = 0;
+        int equalsIndex = 0;
         string newName = "";
         name = name.Replace("+", " ");
         _ID = "";
@@ -40,12 +40,12 @@ public class PVPLeaderboardElement : MonoBehaviour
         {
             if (name[i].ToString().Equals("="))
             {
-                indexCount = i;
+                equalsIndex = i;
                 i = name.Length;
             }
         }
 
-        newName = name.Remove(indexCount);
+        newName = name.Remove(equalsIndex);
 
         return newName;
     }
@@ -56,16 +56,16 @@ public class PVPLeaderboardElement : MonoBehaviour
     /// </summary>
     string GetID(string name)
     {
-        string newName = "";
+        string id = "";
 
         int length = TrimName(name).Length;
 
         for (int i = length; i < name.Length; i++)
-            newName += name[i];
+            id += name[i];
 
-        newName = newName.Replace("=", "");
+        id = id.Replace("=", "");
 
-        return newName;
+        return id;
     }
 
     public void FetchImage()

@@ -267,16 +267,16 @@ public class PhotonAIManager : MonoBehaviour {
 			_useItemTimer += Time.deltaTime;
 			yield return null;
 		}
-		int r = Random.Range (0, 4);
-		if (r == 1) {
+		int item = Random.Range (0, 4);
+		if (item == 1) {
 			_flagHelmet = true;
 			Debug.Log ("use Helmet");
 		}
-		if (r == 2) {
+		if (item == 2) {
 			_sodaTime = 11;
 			Debug.Log ("use Soda");
 		}
-		if (r == 3) {
+		if (item == 3) {
 			PhotonNetwork.Instantiate(_fireball.name, _backSpawn.position, Quaternion.identity, 0);
 			Debug.Log ("use Banana");
 		}

@@ -172,20 +172,20 @@ public class PhotonPlayerManager : Photon.MonoBehaviour {
 	/// </summary>
 	public void UseItem () {
 		List<int> items = PhotonGameManager.Instance._item;
-		int a = items.FindIndex (i => i != 0);
-		if (a < 0) {
+		int slot = items.FindIndex (i => i != 0);
+		if (slot < 0) {
 			return;
 		}
-		if (items [a] == 1) {
+		if (items [slot] == 1) {
 			_flagHelmet = true;
 		}
-		if (items [a] == 2) {
+		if (items [slot] == 2) {
 			_sodaTime = 11;
 		}
-		if (items [a] == 3) {
+		if (items [slot] == 3) {
 			PhotonNetwork.Instantiate (_fireball.name, _backSpawn.position, Quaternion.identity, 0);
 		}
-		items [a] = 0;
+		items [slot] = 0;
 	}
 
 	/// <summary>

@@ -106,8 +106,8 @@ public class PlayerAnimation : MonoBehaviour
     /// </summary>
     public void Go()
     {
-        int number = CachedData.instance.CHARACTER;
-        _helmet = _helmets[number];
+        int character = CachedData.instance.CHARACTER;
+        _helmet = _helmets[character];
 
         for (int i = 0; i < _helmets.Length; i++)
             _helmets[i].SetActive(false);

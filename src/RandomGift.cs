@@ -123,14 +123,14 @@ public class RandomGift : MonoBehaviour
 	public void GenerateGift()
 	{
 		// Integer range excludes the max: 0 to 4.
-		var ran = Random.Range (0, 5);
+		var roll = Random.Range (0, 5);
 		_chest.SetActive (false);
 		_popper.SetActive (true);
         _watchButton.SetActive(AdsManager.instance.HasRewarded());
 
         MissionManager.instance.SetMission(19, 3, 1);
 
-		switch(ran)
+		switch(roll)
 		{
 		case 0:
 			_text.text = "you got 1000 Coins";
@@ -176,7 +176,7 @@ public class RandomGift : MonoBehaviour
 			break;
 		}
 		StartCoroutine (Tada ());
-		_choosen = ran;
+		_choosen = roll;
 	}
 
 	IEnumerator Tada()

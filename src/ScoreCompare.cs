@@ -56,13 +56,13 @@ public class ScoreCompare : MonoBehaviour {
 		friendID.Clear ();
 		friendScore.Clear ();
 		for (int a = 0; a < _FriendData.Count; a++) {
-			bool b = false;
+			bool isFriend = false;
 			for (int c = 0; c < _myFriends.Count; c++) {
 				if (_FriendData [a]._ID == _myFriends [c]) {
-					b = true;
+					isFriend = true;
 				}
 			}
-			if (b) {
+			if (isFriend) {
 				friendID.Add (_FriendData [a]._ID);
 				friendScore.Add (_FriendData [a]._score);
 			}
@@ -87,38 +87,38 @@ public class ScoreCompare : MonoBehaviour {
 	/// beat, e.g. scores 10, 40, 90 with mine at 25 give 25/40.
 	/// </summary>
 	void Update () {
-		bool _flag = false;
-		int _higherCache = higher;
+		bool found = false;
+		int previousHigher = higher;
 
 		for (int a = 0; a < _FriendData.Count; a++) {
 			Debug.Log ("Friend ID " + _FriendData[a]._ID);
 		}
 
 		foreach (FriendsData friends in _FriendData) {
-			if (_myScore < friends._score && !_flag) {
-				_flag = true;
+			if (_myScore < friends._score && !found) {
+				found = true;
 				higher = friends._score;
 				id = friends._ID;
 			}
 		}
 
 		// Fetches a new picture only when the target score changes, not every frame.
-		if (higher != _higherCache) {
+		if (higher != previousHigher) {
 			FetchImage (id);
 		}
 
-		if (_flag) {
+		if (found) {
 			_text.text = string.Empty + _myScore + "/" + higher;
 			_imageObj.SetActive (true);
 		} else {
 			_text.text = string.Empty + _myScore;
 			_imageObj.SetActive (false);
 		}
-		_flag = false;
+		found = false;
 	}
 
-	public void FetchImage(string pic){
-		StartCoroutine (GetPicture(pic));
+	public void FetchImage(string userID){
+		StartCoroutine (GetPicture(userID));
 	}
 
 	/// <summary>
