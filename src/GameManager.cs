@@ -93,8 +93,7 @@ public class GameManager : MonoBehaviour
         _paused = false;
         _gotChest = false;
 
-        bool starboost = CachedData.instance.STARBOOST > 0 ? true : false;
-        _starBoostButton.SetActive(starboost);
+        _starBoostButton.SetActive(CachedData.instance.STARBOOST > 0);
         _pocketStarDuration = CachedData.instance.POCKETSTAR;
 
         _missions.ResetOneGameMission();
@@ -136,13 +135,13 @@ public class GameManager : MonoBehaviour
     private void Update()
     {
         float sensitivity = 1 - _baseAngle;
-        if (!_mainMenu == true)
+        if (!_mainMenu)
         {
             _time += Time.unscaledDeltaTime;
         }
-        if (_paused == false)
+        if (!_paused)
         {
-            if (_mainMenu == false)
+            if (!_mainMenu)
             {
                 if (_gameSpeed < 2.2f)
                 {
@@ -263,7 +262,7 @@ public class GameManager : MonoBehaviour
         }
         if (_score <= _highScore)
         {
-            _hiScoreSlider.value = (float)_score / (float)_highScore;
+            _hiScoreSlider.value = (float)_score / _highScore;
             _scoreText.text = string.Empty + _score;
         }
 
@@ -466,16 +465,14 @@ public class GameManager : MonoBehaviour
     public void PauseResume()
     {
         Debug.Log(_paused.ToString());
-        _paused = _paused == false ? true : false;
+        _paused = !_paused;
         if (_paused)
             Screen.sleepTimeout = 30;
         else
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Debug.Log(_paused.ToString());
 
-        bool isMainMenu = _mainMenu;
-
-        if (isMainMenu)
+        if (_mainMenu)
         {
             _gameSpeed = 1.3f;
             Time.timeScale = _gameSpeed;
@@ -488,9 +485,7 @@ public class GameManager : MonoBehaviour
         Screen.sleepTimeout = 30;
         Debug.Log(_paused.ToString());
 
-        bool isMainMenu = _mainMenu;
-
-        if (isMainMenu)
+        if (_mainMenu)
         {
             _gameSpeed = 1.3f;
             Time.timeScale = _gameSpeed;
@@ -502,9 +497,7 @@ public class GameManager : MonoBehaviour
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Debug.Log(_paused.ToString());
 
-        bool isMainMenu = _mainMenu;
-
-        if (isMainMenu)
+        if (_mainMenu)
         {
             _gameSpeed = 1.3f;
             Time.timeScale = _gameSpeed;
@@ -533,7 +526,7 @@ public class GameManager : MonoBehaviour
 
     private void OnApplicationPause(bool pause)
     {
-        if (pause == true)
+        if (pause)
         {
             OnForcePause();
         }

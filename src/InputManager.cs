@@ -32,7 +32,6 @@ public class InputManager : MonoBehaviour {
 	Vector2 gestureSum = new Vector2(0, 0);
 
 	void FixedUpdate(){
-		var x = GameManager.instance._baseAngle;
 		if(_tapInterval > 0){
 			_tapInterval -= Time.unscaledDeltaTime;
 		}
@@ -44,7 +43,6 @@ public class InputManager : MonoBehaviour {
 	}
 
 	void Update () {
-		var x = GameManager.instance._baseAngle;
 		// if not playing, skip the control
 		if (GameManager.instance._mainMenu ){
 			return;
@@ -116,7 +114,7 @@ public class InputManager : MonoBehaviour {
 	}
 
 	private void TiltControl(){
-		if(GameManager.instance._paused.Equals(true)){
+		if(GameManager.instance._paused){
 			return;
 		}
 

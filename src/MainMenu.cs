@@ -71,7 +71,7 @@ public class MainMenu : MonoBehaviour {
 	/// </summary>
 	public void Play(){
 		for (var i = 0; i < _playToClose.Length; i++){
-			_playToClose[i].gameObject.SetActive(false);
+			_playToClose[i].SetActive(false);
 		}
 		for (var i = 0; i < _playToOpen.Length; i++){
 			WindowManager.instance.OpenWindow(_playToOpen[i]);

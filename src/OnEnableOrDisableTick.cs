@@ -12,7 +12,7 @@ public class OnEnableOrDisableTick : MonoBehaviour
     {
         // Every enable and every disable plays the shared tick sound unless the matching flag is
         // cleared in the inspector.
-        if (_enableTick.Equals(true))
+        if (_enableTick)
         {
             AudioManager.instance.Play("tick");
             Debug.Log("1 Tick sound name: " + gameObject.name);
@@ -21,7 +21,7 @@ public class OnEnableOrDisableTick : MonoBehaviour
 
     void OnDisable()
     {
-        if (_disableTick.Equals(true))
+        if (_disableTick)
         {
             AudioManager.instance.Play("tick"); 
             Debug.Log("0 Tick sound name: "+ gameObject.name);

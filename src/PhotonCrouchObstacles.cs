@@ -13,7 +13,7 @@ public class PhotonCrouchObstacles : MonoBehaviour {
 	void OnTriggerEnter (Collider other) {
 		if (other.gameObject.tag == "Player") {
 			PhotonPlayerManager _ply = other.transform.GetComponent<PhotonPlayerManager> ();
-			if (_ply._crouching.Equals(false)) {
+			if (!_ply._crouching) {
 				this.gameObject.SetActive (false);
 				_ply.OnHit ();
 			}

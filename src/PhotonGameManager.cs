@@ -112,7 +112,7 @@ public class PhotonGameManager : Photon.MonoBehaviour {
 			Debug.Log ("Name: " + _photonPlayer [a].name);
 			// Player names are used as profile IDs for the picture request; index matches the slot
 			// in _images.
-			StartCoroutine (GetPicture (_photonPlayer[a].name.ToString (), a));
+			StartCoroutine (GetPicture (_photonPlayer[a].name, a));
 		}	
 	}
 

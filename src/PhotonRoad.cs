@@ -105,11 +105,9 @@ public class PhotonRoad : Photon.MonoBehaviour {
         {
             for (int i = 0; i < _goup.Length; i++)
             {
-                int _distance = (i);
-                _distance = _distance + 1;
                 _goup[i].transform.SetLocalY(0.71f);
                 // Groups are spaced 0.17 apart starting at 0.17: group 0 at 0.17, group 2 at 0.51.
-                _goup[i].transform.SetLocalZ(_distance * (0.17f));
+                _goup[i].transform.SetLocalZ((i + 1) * 0.17f);
                 _goup[i].EnableChosen(_left[i], _middle[i], _right[i]);
             }
 

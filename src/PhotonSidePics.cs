@@ -20,11 +20,11 @@ public class PhotonSidePics : Photon.MonoBehaviour
         {
             PhotonPlayer[] playersInRoom = PhotonNetwork.playerList;
             // The player's name is used as the ID in the picture request.
-            StartCoroutine(GetPicture(playersInRoom[_target - 1].name.ToString()));
+            StartCoroutine(GetPicture(playersInRoom[_target - 1].name));
         }
         else
         {
-            _pic.sprite = _botPic[(UnityEngine.Random.Range(0, _botPic.Length))];
+            _pic.sprite = _botPic[UnityEngine.Random.Range(0, _botPic.Length)];
         }
     }
 

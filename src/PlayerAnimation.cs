@@ -52,13 +52,11 @@ public class PlayerAnimation : MonoBehaviour
         _anim.SetBool("Dead", player._flagDead);
         _anim.SetBool("Reverse", player._flagReverse);
 
-        _anim.SetBool("Reverse", player._flagReverse);
-
         _anim.SetBool("MainMenu", GameManager.instance._mainMenu);
 
         // The shown helmet follows the player flag every frame; Go decides which helmet object
         // that is.
-        if (player._flagHelmet == true) _helmet.SetActive(true);
+        if (player._flagHelmet) _helmet.SetActive(true);
         else _helmet.SetActive(false);
 
 
@@ -74,8 +72,7 @@ public class PlayerAnimation : MonoBehaviour
 
     public void EndTrick()
     {
-        PlayerControl player = PlayerControl.instance;
-        player.EndTrick();
+        PlayerControl.instance.EndTrick();
     }
 
     public void GameOverWindow()

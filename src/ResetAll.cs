@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class ResetAll : MonoBehaviour
 {
-    public ResetAll()
-    {
-
-    }
     void Start()
     {
         // Erases every PlayerPrefs key, not selected ones, whenever this scene starts.

@@ -24,7 +24,7 @@ public class ScoreCompare : MonoBehaviour {
 
 	void Start () {
 		// Expects the image to sit two levels below the object that is shown or hidden.
-		_imageObj = _image.transform.parent.transform.parent.gameObject;
+		_imageObj = _image.transform.parent.parent.gameObject;
 		instance = this;
 	}
 
