@@ -389,7 +389,7 @@ public class GameManager : MonoBehaviour
                 {
                     WarpStone.instance.SetTime();
                     LoadingSceneManager.instance.Load("Launcher");
-                    Screen.sleepTimeout = -1;
+                    Screen.sleepTimeout = SleepTimeout.NeverSleep;
                 }
                 else
                 {

@@ -29,7 +29,7 @@ public class InputManager : MonoBehaviour {
 	public int numOfCircleToShow = 1;
 	
 	List<Vector2> gestureDetector = new List<Vector2>();
-	Vector2 gestureSum = new Vector2(0, 0);
+	Vector2 gestureSum = Vector2.zero;
 
 	void FixedUpdate(){
 		if(_tapInterval > 0){

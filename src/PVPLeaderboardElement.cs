@@ -85,7 +85,7 @@ public class PVPLeaderboardElement : MonoBehaviour
         url.LoadImageIntoTexture(_fbTexture);
 
 
-        _pic.sprite = Sprite.Create(_fbTexture, new Rect(0.0f, 0.0f, _fbTexture.width, _fbTexture.height), new Vector2(0, 0), 128);
+        _pic.sprite = Sprite.Create(_fbTexture, new Rect(0.0f, 0.0f, _fbTexture.width, _fbTexture.height), Vector2.zero, 128);
         _pic.enabled = true;
 
         // Clearing the ID stops a later FetchImage call from downloading the same picture again.

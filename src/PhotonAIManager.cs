@@ -273,7 +273,7 @@ public class PhotonAIManager : MonoBehaviour {
 			Debug.Log ("use Helmet");
 		}
 		if (item == 2) {
-			_sodaTime = 11;
+			_sodaTime = _canDuration;
 			Debug.Log ("use Soda");
 		}
 		if (item == 3) {

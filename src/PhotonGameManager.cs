@@ -43,8 +43,8 @@ public class PhotonGameManager : Photon.MonoBehaviour {
 			
 		// Only the master creates the shared map and result objects.
 		if (PhotonNetwork.isMasterClient) {
-			GameObject _inst = PhotonNetwork.Instantiate (this._map.name, new Vector3 (0, 0, 0), Quaternion.identity, 0);
-			PhotonNetwork.Instantiate (this._gameResult.name, new Vector3 (0, 0, 0), Quaternion.identity, 0);
+			GameObject _inst = PhotonNetwork.Instantiate (this._map.name, Vector3.zero, Quaternion.identity, 0);
+			PhotonNetwork.Instantiate (this._gameResult.name, Vector3.zero, Quaternion.identity, 0);
 			_road = _inst.GetComponent<PhotonRoad> ();
 		}
 
@@ -85,7 +85,7 @@ public class PhotonGameManager : Photon.MonoBehaviour {
 	void OnReady () {
 		_waitingWindow.SetActive (false);
 		if (PhotonNetwork.isMasterClient) {
-			PhotonNetwork.Instantiate (this._networkGame.name, new Vector3 (0, 0, 0), Quaternion.identity, 0);
+			PhotonNetwork.Instantiate (this._networkGame.name, Vector3.zero, Quaternion.identity, 0);
 		}
 	}
 
@@ -93,7 +93,7 @@ public class PhotonGameManager : Photon.MonoBehaviour {
 		OnReady ();
 		AudioManager.instance.SetBG ("bgmusic");
 		if (PhotonNetwork.isMasterClient) {
-			PhotonNetwork.Instantiate (this._readySetGo.name, new Vector3 (0, 0, 0), Quaternion.identity, 0);
+			PhotonNetwork.Instantiate (this._readySetGo.name, Vector3.zero, Quaternion.identity, 0);
 		}
 	}
 
@@ -121,7 +121,7 @@ public class PhotonGameManager : Photon.MonoBehaviour {
 		Texture2D _fbTexture = new Texture2D(128,128, TextureFormat.ARGB32, false);
 		yield return url;
 		url.LoadImageIntoTexture(_fbTexture);
-		_images [index].sprite = Sprite.Create(_fbTexture, new Rect (0, 0, _fbTexture.width , _fbTexture.height), new Vector2 (0, 0), 128);
+		_images [index].sprite = Sprite.Create(_fbTexture, new Rect (0, 0, _fbTexture.width , _fbTexture.height), Vector2.zero, 128);
 		_images[index].enabled = true;
 	}
 

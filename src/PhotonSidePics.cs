@@ -34,7 +34,7 @@ public class PhotonSidePics : Photon.MonoBehaviour
         Texture2D _fbTexture = new Texture2D(128, 128, TextureFormat.DXT1, false);
         yield return url;
         url.LoadImageIntoTexture(_fbTexture);
-        _pic.sprite = Sprite.Create(_fbTexture, new Rect(0.0f, 0.0f, _fbTexture.width, _fbTexture.height), new Vector2(0.0f, 0.0f), 128.0f);
+        _pic.sprite = Sprite.Create(_fbTexture, new Rect(0.0f, 0.0f, _fbTexture.width, _fbTexture.height), Vector2.zero, 128.0f);
         _pic.enabled = true;
     }
 }

@@ -135,7 +135,7 @@ public class ScoreCompare : MonoBehaviour {
 			Destroy (_fbSprite.texture);
 			Destroy (_fbSprite);
 		}
-		_fbSprite = Sprite.Create(_fbTexture, new Rect (0, 0, _fbTexture.width , _fbTexture.height), new Vector2 (0, 0), 128);
+		_fbSprite = Sprite.Create(_fbTexture, new Rect (0, 0, _fbTexture.width , _fbTexture.height), Vector2.zero, 128);
 		_image.sprite = _fbSprite;
 		_image.enabled = true;
 	}
