@@ -21,11 +21,11 @@ public static class Commands
 		int hash = line.IndexOf('#');
 		if (hash >= 0)
 			line = line.Substring(0, hash);
-		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-		if (w.Length == 0)
+		string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
 			return;
 		try {
-			Execute(w);
+			Execute(words);
 		} catch (Exception e) {
 			while (e is TargetInvocationException && e.InnerException != null)
 				e = e.InnerException;
@@ -33,26 +33,26 @@ public static class Commands
 		}
 	}
 
-	static void Execute(string[] w)
+	static void Execute(string[] words)
 	{
-		switch (w[0]) {
+		switch (words[0]) {
 		case "frames":
-			Host.Frames(Int(Arg(w, 1)));
+			Host.Frames(Int(Arg(words, 1)));
 			return;
 		case "call":
-			Call(Arg(w, 1), Arg(w, 2), w.Skip(3).ToArray());
+			Call(Arg(words, 1), Arg(words, 2), words.Skip(3).ToArray());
 			break;
 		case "trigger":
 		case "exit":
-			Trigger(w[0] == "trigger" ? "OnTriggerEnter" : "OnTriggerExit", Find(Arg(w, 1)), w.Length > 2 ? Find(w[2]) : Rider());
+			Trigger(words[0] == "trigger" ? "OnTriggerEnter" : "OnTriggerExit", Find(Arg(words, 1)), words.Length > 2 ? Find(words[2]) : Rider());
 			break;
 		case "collide":
-			Collide(Find(Arg(w, 1)), new Vector3(Float(Arg(w, 2)), Float(Arg(w, 3)), Float(Arg(w, 4))), w.Length > 5 ? Find(w[5]) : Rider());
+			Collide(Find(Arg(words, 1)), new Vector3(Float(Arg(words, 2)), Float(Arg(words, 3)), Float(Arg(words, 4))), words.Length > 5 ? Find(words[5]) : Rider());
 			break;
 		case "swipe":
-			Vector2[] path = new Vector2[Math.Max(1, (w.Length - 1) / 2)];
+			Vector2[] path = new Vector2[Math.Max(1, (words.Length - 1) / 2)];
 			for (int i = 0; i < path.Length; i++)
-				path[i] = Centre + new Vector2(Float(Arg(w, 2 * i + 1)), Float(Arg(w, 2 * i + 2)));
+				path[i] = Centre + new Vector2(Float(Arg(words, 2 * i + 1)), Float(Arg(words, 2 * i + 2)));
 			Touch(Centre, path);
 			return;
 		case "tap":
@@ -60,17 +60,17 @@ public static class Commands
 			return;
 		case "tilt":
 			// A phone upright in portrait reads (0, -1, 0); tilted sideways the reading turns while staying one g long.
-			float x = Float(Arg(w, 1));
+			float x = Float(Arg(words, 1));
 			Input.SetAcceleration(new Vector3(x, -Mathf.Sqrt(Mathf.Max(0f, 1f - x * x)), 0));
 			break;
 		case "key":
 			KeyCode key;
-			if (Enum.TryParse(Arg(w, 1), true, out key))
+			if (Enum.TryParse(Arg(words, 1), true, out key))
 				Input.PressKey(key);
-			else if (w[1].Equals("Jump", StringComparison.OrdinalIgnoreCase))
+			else if (words[1].Equals("Jump", StringComparison.OrdinalIgnoreCase))
 				Input.SetButtonDown("Jump");
 			else
-				throw new ArgumentException("no key " + w[1]);
+				throw new ArgumentException("no key " + words[1]);
 			break;
 		case "suspend":
 			Host.Broadcast("OnApplicationPause", true);
@@ -79,30 +79,30 @@ public static class Commands
 			Show();
 			return;
 		case "load":
-			Host.LoadScene(Arg(w, 1));
+			Host.LoadScene(Arg(words, 1));
 			break;
 		case "join":
-			PhotonNetwork.AddRemotePlayer(Arg(w, 1));
+			PhotonNetwork.AddRemotePlayer(Arg(words, 1));
 			break;
 		case "leave":
-			PhotonNetwork.RemoveRemotePlayer(Arg(w, 1));
+			PhotonNetwork.RemoveRemotePlayer(Arg(words, 1));
 			break;
 		case "friend":
-			if (w.Length < 4)
+			if (words.Length < 4)
 				throw new ArgumentException("usage: friend ID NAME SCORE");
-			FB.AddFriend(w[1], string.Join(" ", w, 2, w.Length - 3), Int(w[w.Length - 1]));
+			FB.AddFriend(words[1], string.Join(" ", words, 2, words.Length - 3), Int(words[words.Length - 1]));
 			return;
 		default:
-			throw new ArgumentException("unknown command " + w[0]);
+			throw new ArgumentException("unknown command " + words[0]);
 		}
 		Host.Frame();
 	}
 
-	static string Arg(string[] w, int i)
+	static string Arg(string[] words, int i)
 	{
-		if (i >= w.Length)
-			throw new ArgumentException(w[0] + ": missing argument " + i);
-		return w[i];
+		if (i >= words.Length)
+			throw new ArgumentException(words[0] + ": missing argument " + i);
+		return words[i];
 	}
 
 	static int Int(string s) { return int.Parse(s, CultureInfo.InvariantCulture); }

@@ -76,13 +76,13 @@ public class PVPLeaderboardElement : MonoBehaviour
 
     IEnumerator GetPicture(string userID)
     {
-        WWW url = new WWW("https://graph.facebook.com/" + userID + "/picture?type=large");
+        WWW request = new WWW("https://graph.facebook.com/" + userID + "/picture?type=large");
 
         Texture2D _fbTexture = new Texture2D(128, 128, TextureFormat.DXT1, false);
 
         // Waits for the download before filling the texture, which is resized to the loaded image.
-        yield return url;
-        url.LoadImageIntoTexture(_fbTexture);
+        yield return request;
+        request.LoadImageIntoTexture(_fbTexture);
 
 
         _pic.sprite = Sprite.Create(_fbTexture, new Rect(0.0f, 0.0f, _fbTexture.width, _fbTexture.height), Vector2.zero, 128);

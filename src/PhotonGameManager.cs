@@ -117,10 +117,10 @@ public class PhotonGameManager : Photon.MonoBehaviour {
 	}
 
 	IEnumerator GetPicture(string userID, int index){
-		WWW url = new WWW("https://graph.facebook.com/" + userID + "/picture?type=large");
+		WWW request = new WWW("https://graph.facebook.com/" + userID + "/picture?type=large");
 		Texture2D _fbTexture = new Texture2D(128,128, TextureFormat.ARGB32, false);
-		yield return url;
-		url.LoadImageIntoTexture(_fbTexture);
+		yield return request;
+		request.LoadImageIntoTexture(_fbTexture);
 		_images [index].sprite = Sprite.Create(_fbTexture, new Rect (0, 0, _fbTexture.width , _fbTexture.height), Vector2.zero, 128);
 		_images[index].enabled = true;
 	}

@@ -126,11 +126,11 @@ public class ScoreCompare : MonoBehaviour {
 	/// and the previous friend's picture.
 	/// </summary>
 	IEnumerator GetPicture(string userID){
-		WWW url = new WWW("https://graph.facebook.com/" + userID + "/picture?type=large");
+		WWW request = new WWW("https://graph.facebook.com/" + userID + "/picture?type=large");
 		Texture2D _fbTexture = new Texture2D(128,128, TextureFormat.ARGB32, false);
-		yield return url;
-		url.LoadImageIntoTexture(_fbTexture);
-		url.Dispose ();
+		yield return request;
+		request.LoadImageIntoTexture(_fbTexture);
+		request.Dispose ();
 		if (_fbSprite != null) {
 			Destroy (_fbSprite.texture);
 			Destroy (_fbSprite);
